@@ -1,0 +1,9 @@
+namespace ObleTia.TradeStudio.Tools.Licensing
+{
+    public enum LicenseWizardPage
+    {
+        LoginPage,
+        RegisterPage,
+        ConfirmPage
+    }
+}

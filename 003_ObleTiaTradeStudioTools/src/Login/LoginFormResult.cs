@@ -1,0 +1,9 @@
+namespace ObleTia.TradeStudio.Tools.Login
+{
+    public enum LoginFormResult
+	{
+		Success,
+        Cancel,
+        Restore
+    }
+}
