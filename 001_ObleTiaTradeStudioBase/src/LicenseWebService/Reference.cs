@@ -68,4 +68,15 @@ namespace ObleTia.TradeStudio.Base.LicenseWebService {
         /// <remarks/>
         Error,
     }
+    
+    /// <remarks/>
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tempuri.org/")]
+    public class VersionInfo {
+        
+        /// <remarks/>
+        public string CurrentVersion;
+        
+        /// <remarks/>
+        public string MinimalVersion;
+    }
 }
