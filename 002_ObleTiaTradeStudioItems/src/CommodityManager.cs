@@ -87,7 +87,7 @@ namespace ObleTia.TradeStudio.Items
             if (commodityMinimumArray.IndexOf(commodityDelete) != -1)
             {
                 Commodity minCommodityDelete = null;
-                foreach (Commodity commodity in commodityMinimumArray)
+                foreach (Commodity commodity in commodityArray)
                 {
                     if (commodity.Code == commodityDelete.Code && commodity.Intraday == commodityDelete.Intraday)
                     {

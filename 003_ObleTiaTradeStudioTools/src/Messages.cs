@@ -46,7 +46,7 @@ namespace ObleTia.TradeStudio.Tools
 		public static string CantLogin              {get {return ResourceManager.GetString("CantLogin"            , _resCulture);}}
         public static string LicenseNotExist        {get {return ResourceManager.GetString("LicenseNotExist"      , _resCulture);}}
 		public static string AlreadyExist           {get {return ResourceManager.GetString("AlreadyExist"         , _resCulture);}}
-		public static string VersionTooOld          {get {return ResourceManager.GetString("CantFetchLicense"     , _resCulture);}}
+		public static string VersionTooOld          {get {return ResourceManager.GetString("VersionTooOld"        , _resCulture);}}
 		public static string MustUpdate             {get {return ResourceManager.GetString("MustUpdate"           , _resCulture);}}
 		public static string MustUpdateCapition     {get {return ResourceManager.GetString("MustUpdateCapition"   , _resCulture);}}
 		public static string NewVersionAviable      {get {return ResourceManager.GetString("NewVersionAviable"	  , _resCulture);}}

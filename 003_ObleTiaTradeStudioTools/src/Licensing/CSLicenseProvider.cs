@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using ObleTia.TradeStudio.Base;
+using LicenseWebService = ObleTia.TradeStudio.Base.LicenseWebService;
 using ObleTia.TradeStudio.Tools.Utility;
 using System.Windows.Forms;
 
