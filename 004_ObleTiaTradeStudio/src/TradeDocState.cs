@@ -8,6 +8,7 @@ using ObleTia.Charts.Finance;
 using ObleTia.Charts.Finance.Win;
 
 using ObleTia.Charts.Finance.Objects;
+using ObjectManager = ObleTia.Charts.Finance.Objects.ObjectManager;
 
 namespace ObleTia.TradeStudio
 {
@@ -247,7 +248,7 @@ namespace ObleTia.TradeStudio
 		{
             IFormatter formatter = new SoapFormatter();
             System.IO.Stream serializestream = new System.IO.MemoryStream();
-            System.IO.TextWriter tw = new System.IO.StreamWriter(serializestream, Encoding.ASCII);
+            System.IO.StreamWriter tw = new System.IO.StreamWriter(serializestream, Encoding.ASCII);
             tw.AutoFlush = true;
             tw.Write(state);
 

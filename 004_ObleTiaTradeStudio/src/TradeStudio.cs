@@ -56,7 +56,6 @@ namespace ObleTia.TradeStudio
         Today todaydoc=null;
         Diary diarydoc = null;
         Portfolio portfoliodoc = null;
-        FormulaEdit formuladoc = null;
 
         ArrayList _arrActiveDocs = new ArrayList(); 
 
