@@ -124,7 +124,9 @@ namespace ObleTia.TradeStudio
 			try
 			{
 				Validate();
-				BindingContext[_ds.tblPortfolio].EndCurrentEdit();
+				// The grid's empty row for a new entry is left out.
+				if (gridPortfolio.CurrentRow != null && !gridPortfolio.CurrentRow.IsNewRow)
+					BindingContext[_ds.tblPortfolio].EndCurrentEdit();
 				_service.UpdatePortfolio(_ds);
 				_ds.tblPortfolio.AcceptChanges();
 			}
