@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using ObleTia.TradeStudio.Base;
@@ -23,7 +22,6 @@ namespace ObleTia.TradeStudio
 		private Label labelAttach;
 		private ComboBox comboAttach;
 		private Button buttonAdd;
-		private IContainer components = null;
 		private DatasetTradeStudio _ds;
 		private DiaryBuilder _builder = new DiaryBuilder();
 
@@ -32,13 +30,6 @@ namespace ObleTia.TradeStudio
 		public Diary()
 		{
 			InitializeComponent();
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
 		}
 
 		#region Windows Form Designer generated code

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using ObleTia.TradeStudio.Base;
@@ -16,20 +15,12 @@ namespace ObleTia.TradeStudio
 		private Panel panelButtons;
 		private Button buttonSave;
 		private Button buttonCancel;
-		private IContainer components = null;
 		private DatasetTradeStudio _ds;
 		private Service _service = new Service();
 
 		public Portfolio()
 		{
 			InitializeComponent();
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
 		}
 
 		#region Windows Form Designer generated code

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 using ObleTia.TradeStudio.Base;
 using ObleTia.TradeStudio.Items;
@@ -13,18 +12,10 @@ namespace ObleTia.TradeStudio
 	{
 		public StockWatchControl stockwatchControl;
 		private DatasetTradeStudio datasetTradeStudio;
-		private IContainer components = null;
 
 		public Today()
 		{
 			InitializeComponent();
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
 		}
 
 		#region Windows Form Designer generated code

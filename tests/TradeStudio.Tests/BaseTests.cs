@@ -9,7 +9,7 @@ namespace TradeStudio.Tests
 	[Collection("Service")]
 	public class BaseTests
 	{
-		static T Await<T>(Action<EventHandler> subscribe, Action<EventHandler> unsubscribe, Action call) where T : EventArgs
+		internal static T Await<T>(Action<EventHandler> subscribe, Action<EventHandler> unsubscribe, Action call) where T : EventArgs
 		{
 			T got = null;
 			ManualResetEvent done = new ManualResetEvent(false);

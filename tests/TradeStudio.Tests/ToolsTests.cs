@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Threading;
 using ObleTia.TradeStudio.Base;
 using ObleTia.TradeStudio.Tools;
 using ObleTia.TradeStudio.Tools.Licensing;
@@ -36,17 +35,7 @@ namespace TradeStudio.Tests
 		public void DoLoginWithSavedGuidRaisesLoginEvent()
 		{
 			Guid saved = Guid.NewGuid();
-			LoginArgs got = null;
-			ManualResetEvent done = new ManualResetEvent(false);
-			EventHandler handler = delegate(object s, EventArgs e) { got = (LoginArgs)e; done.Set(); };
-			Login.LoginEvent += handler;
-			try
-			{
-				Login.DoLogin(saved, null);
-				Assert.True(done.WaitOne(5000), "no event");
-				Assert.Equal(saved, got.UsrGUID);
-			}
-			finally { Login.LoginEvent -= handler; }
+			Assert.Equal(saved, BaseTests.Await<LoginArgs>(h => Login.LoginEvent += h, h => Login.LoginEvent -= h, () => Login.DoLogin(saved, null)).UsrGUID);
 		}
 
 		[Fact]
