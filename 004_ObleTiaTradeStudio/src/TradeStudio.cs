@@ -359,6 +359,7 @@ namespace ObleTia.TradeStudio
 			this.barItem1.CategoryIndex = 0;
 			this.barItem1.ID = "Exit";
 			this.barItem1.Text = "Exit";
+			this.barItem1.Click += new System.EventHandler(this.barItem1_Click);
 			// 
 			// parentBarItem5
 			// 
@@ -449,6 +450,11 @@ namespace ObleTia.TradeStudio
         private void barItemNewChartDoc_Click(object sender, System.EventArgs e)
         {
             InitializeNewDoc();
+        }
+
+        private void barItem1_Click(object sender, System.EventArgs e)
+        {
+            Close();
         }
 
         private void TradeStudio_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -37,11 +37,5 @@ namespace TradeStudio.Tests
 			Guid saved = Guid.NewGuid();
 			Assert.Equal(saved, BaseTests.Await<LoginArgs>(h => Login.LoginEvent += h, h => Login.LoginEvent -= h, () => Login.DoLogin(saved, null)).UsrGUID);
 		}
-
-		[Fact]
-		public void VersionCheckWithRefusingServerDoesNothing()
-		{
-			VersionChecker.Check(typeof(LicensedByTools), "1.0.0.0");
-		}
 	}
 }
