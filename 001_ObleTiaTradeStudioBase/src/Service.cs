@@ -77,7 +77,9 @@ namespace ObleTia.TradeStudio.Base
 		{
 			TradeStudioService service=(TradeStudioService)ar.AsyncState;
 			Guid usrGUID = service.EndLogin(ar);
-			_loginEvent(this, new LoginArgs(usrGUID));
+			EventHandler handler = _loginEvent;
+			if (handler != null)
+				handler(this, new LoginArgs(usrGUID));
 		}
         private EventHandler _loginEvent;
 		public event EventHandler LoginEvent
@@ -98,7 +100,9 @@ namespace ObleTia.TradeStudio.Base
 		{
 			TradeStudioService service=(TradeStudioService)ar.AsyncState;
 			Guid usrGUID = _tradeStudioService.EndLogin(ar);
-			_loginEvent(this, new LoginArgs(usrGUID));
+			EventHandler handler = _loginEvent;
+			if (handler != null)
+				handler(this, new LoginArgs(usrGUID));
 		}
 
 		public void GetPortfolioForUser()
@@ -112,7 +116,9 @@ namespace ObleTia.TradeStudio.Base
 		{
 			TradeStudioService service=(TradeStudioService)ar.AsyncState;
 			DataSet ds = service.EndGetPortfolioForUser(ar);
-			_portfolioEvent(this, new PortfolioArgs(ds));
+			EventHandler handler = _portfolioEvent;
+			if (handler != null)
+				handler(this, new PortfolioArgs(ds));
 		}
 		
 		private EventHandler _portfolioEvent;
