@@ -20,7 +20,7 @@ namespace FML.Scan {
     public override FormulaPackage Run(ObleTia.Charts.Finance.DataProvider.IDataProvider DP) {
         DataProvider = DP;
         FormulaData AD = (CLOSE - LOW - (HIGH - CLOSE)) / (HIGH - LOW) * VOL; AD.Name = "AD";
-        FormulaData RETURN = CROSS(MA(AD, N) / MA(VOL, N), -0.20);         
+        FormulaData RETURN = CROSS(-0.20, MA(AD, N) / MA(VOL, N));         
         return new FormulaPackage(new FormulaData[] { RETURN }, "");
     }
 }

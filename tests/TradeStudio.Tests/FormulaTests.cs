@@ -79,6 +79,13 @@ namespace TradeStudio.Tests
 			Assert.Equal(new double[] { 0, 0, 0, 1 }, Signal(new BearE(), dp));
 		}
 
+		// A falling bar's money flow is -1/3 of its volume, a flat one's 0.
+		[Fact]
+		public void MoneyFlowScanSignalsTheFallBelowItsLevel()
+		{
+			Assert.Equal(new double[] { 0, 0, 1, 0 }, Signal(new CMFD { N = 1 }, Quotes(new double[] { 10, 10, 9, 9 })));
+		}
+
 		[Fact]
 		public void AdxScanTakesTheTrendFromTheDirectionalLines()
 		{
