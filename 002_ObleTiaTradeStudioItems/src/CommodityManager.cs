@@ -50,57 +50,70 @@ namespace ObleTia.TradeStudio.Items
 
         public static Commodity GetComodity(string code, bool intraday, CommodityRefreshRate rate)
         {
-            // The timer is paused while the lists change, since an ArrayList enumeration throws if
-            // the list is modified during it.
+            // The timer is paused while the lists change, and the lists are locked, since a tick
+            // already running goes on enumerating them and an ArrayList enumeration throws if the
+            // list is modified during it.
             aTimer.Stop();
-            Type managerType;
-            if (intraday)
-                managerType = typeof(IntraYahooDataManager);
-            else
-                managerType = typeof(YahooDataManager);
-            // This is null unless a manager of this exact type was added through AddDataManager,
-            // and in that case Commodity's constructor throws.
-            IDataManager dataManager = managersCollection[managerType];
-            Commodity minimumCommodityRate = MinimumRate(code, intraday);
-            Commodity commodity = new Commodity(code, dataManager, intraday, rate);
-            // Returns null when the data manager gives no provider for the code. Such a commodity
-            // is never listed.
-            if (commodity.LastDataProvider != null)
+            try
             {
-                commodityArray.Add(commodity);
-                // The new commodity is also fetched directly when it is the first for its symbol
-                // or has a shorter refresh period than the current one.
-                if (minimumCommodityRate == null)
-                    commodityMinimumArray.Add(commodity);
-                else if (minimumCommodityRate.Rate > commodity.Rate)
-                    commodityMinimumArray.Add(commodity);
+                Type managerType;
+                if (intraday)
+                    managerType = typeof(IntraYahooDataManager);
+                else
+                    managerType = typeof(YahooDataManager);
+                // This is null unless a manager of this exact type was added through AddDataManager,
+                // and in that case Commodity's constructor throws.
+                IDataManager dataManager = managersCollection[managerType];
+                lock (commodityArray)
+                {
+                    Commodity minimumCommodityRate = MinimumRate(code, intraday);
+                    Commodity commodity = new Commodity(code, dataManager, intraday, rate);
+                    // Returns null when the data manager gives no provider for the code. Such a commodity
+                    // is never listed.
+                    if (commodity.LastDataProvider != null)
+                    {
+                        commodityArray.Add(commodity);
+                        // The new commodity is also fetched directly when it is the first for its symbol
+                        // or has a shorter refresh period than the current one.
+                        if (minimumCommodityRate == null)
+                            commodityMinimumArray.Add(commodity);
+                        else if (minimumCommodityRate.Rate > commodity.Rate)
+                            commodityMinimumArray.Add(commodity);
+                    }
+                    else
+                        commodity = null;
+                    return commodity;
+                }
             }
-            else
-                commodity = null;
-            aTimer.Start();
-            return commodity;
+            finally
+            {
+                aTimer.Start();
+            }
         }
 
         public static void RemoveCommodity(Commodity commodityDelete)
         {
-            commodityArray.Remove(commodityDelete);
-            if (commodityMinimumArray.IndexOf(commodityDelete) != -1)
+            lock (commodityArray)
             {
-                Commodity minCommodityDelete = null;
-                foreach (Commodity commodity in commodityArray)
+                commodityArray.Remove(commodityDelete);
+                if (commodityMinimumArray.IndexOf(commodityDelete) != -1)
                 {
-                    if (commodity.Code == commodityDelete.Code && commodity.Intraday == commodityDelete.Intraday)
+                    Commodity minCommodityDelete = null;
+                    foreach (Commodity commodity in commodityArray)
                     {
-                        if (minCommodityDelete == null)
-                            minCommodityDelete = commodity;
-                        //it's here only for 100% safety
-                        else if (minCommodityDelete.Rate > commodity.Rate)
-                            minCommodityDelete = commodity;
+                        if (commodity.Code == commodityDelete.Code && commodity.Intraday == commodityDelete.Intraday)
+                        {
+                            if (minCommodityDelete == null)
+                                minCommodityDelete = commodity;
+                            //it's here only for 100% safety
+                            else if (minCommodityDelete.Rate > commodity.Rate)
+                                minCommodityDelete = commodity;
+                        }
                     }
+                    commodityMinimumArray.Remove(commodityDelete);
+                    if (minCommodityDelete != null)
+                        commodityMinimumArray.Add(minCommodityDelete);
                 }
-                commodityMinimumArray.Remove(commodityDelete);
-                if (minCommodityDelete != null)
-                    commodityMinimumArray.Add(minCommodityDelete);
             }
         }
 
@@ -113,20 +126,23 @@ namespace ObleTia.TradeStudio.Items
             IDataProvider dataProvider;
             try
             {
-                foreach (Commodity commodity in commodityMinimumArray)
+                lock (commodityArray)
                 {
-                    currentRate = (int)commodity.Rate;
-                    if (timerMessageTime % currentRate == 0)
+                    foreach (Commodity commodity in commodityMinimumArray)
                     {
-                        commodity.Refresh();
-                        dataProvider = commodity.LastDataProvider;
-                        // The others reuse the provider just fetched, so one request serves every
-                        // watcher of the symbol.
-                        foreach (Commodity equalsCommodity in commodityArray)
-                            if (equalsCommodity.Code == commodity.Code &&
-                                   equalsCommodity.Intraday == commodity.Intraday &&
-                                   equalsCommodity != commodity)
-                                equalsCommodity.Refresh(dataProvider);
+                        currentRate = (int)commodity.Rate;
+                        if (timerMessageTime % currentRate == 0)
+                        {
+                            commodity.Refresh();
+                            dataProvider = commodity.LastDataProvider;
+                            // The others reuse the provider just fetched, so one request serves every
+                            // watcher of the symbol.
+                            foreach (Commodity equalsCommodity in commodityArray)
+                                if (equalsCommodity.Code == commodity.Code &&
+                                       equalsCommodity.Intraday == commodity.Intraday &&
+                                       equalsCommodity != commodity)
+                                    equalsCommodity.Refresh(dataProvider);
+                        }
                     }
                 }
             }

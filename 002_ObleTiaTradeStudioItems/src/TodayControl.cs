@@ -159,6 +159,8 @@ namespace ObleTia.TradeStudio.Items
             get { return _minimized; }
             set
             {
+                if (value && _minimized)
+                    return;
                 _minimized = value;
                 if (_minimized)
                 {

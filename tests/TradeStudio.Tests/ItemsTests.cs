@@ -85,6 +85,8 @@ namespace TradeStudio.Tests
 				form.Controls.Add(sw);
 				sw.Codes = new string[] { "BBB" };
 				form.Show();
+				// Without an intraday data manager the commodity cannot be made; the ticks go on.
+				Assert.Throws<NullReferenceException>(() => CommodityManager.GetComodity("BBB", true, CommodityRefreshRate.Normal));
 				WriteQuotes("BBB", 20);
 				Stopwatch watch = Stopwatch.StartNew();
 				while (List(sw).Items[0].SubItems[1].Text != 20.0.ToString("F2") && watch.ElapsedMilliseconds < 7000)
