@@ -77,8 +77,9 @@ namespace ObleTia.TradeStudio
 			    RowInfo.Add(headerRow);
                 RowHeights.Add(ROWHEIGHTS);
 
-			    string strWhere = String.Format("SUBSTRING(Convert(diaDateCreated, System.String), 1, 9) = '{0}'",
-				    selectedDate.ToString().Substring(0,9));
+			    string strDate = selectedDate.ToShortDateString() + " ";
+			    string strWhere = String.Format("SUBSTRING(Convert(diaDateCreated, System.String), 1, {0}) = '{1}'",
+				    strDate.Length, strDate);
 
 			    DataView vwDiary = new DataView(_ds.tblDiary,strWhere,"",DataViewRowState.CurrentRows);
 
@@ -95,7 +96,7 @@ namespace ObleTia.TradeStudio
 				    RowInfo.Add(thisRow);
 				    RowHeights.Add(ROWHEIGHTS);
 			    }
-			    _colCount = RowInfo.Count;
+			    _colCount = ColWidths.Count;
 		    }
 		    catch (Exception ex)
 		    {TraceFormatter.TraceUnhandled(ex);}

@@ -69,6 +69,7 @@ namespace ObleTia.TradeStudio
 				{
 					components.Dispose();
 				}
+				ObleTia.Charts.Finance.PluginManager.OnPluginChanged -= new System.IO.FileSystemEventHandler(PluginManager_OnPluginChanged);
 			}
 			base.Dispose( disposing );
 		}
@@ -442,6 +443,8 @@ namespace ObleTia.TradeStudio
                 {
                     printdoc.Print();
                 }
+				pd.Dispose();
+				printdoc.Dispose();
 			}  
 			catch (System.Exception ex)
 			{
@@ -458,6 +461,8 @@ namespace ObleTia.TradeStudio
 				printdoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printdoc_PrintPage);
 				ppd.Document = printdoc;
 				ppd.ShowDialog(this);
+				ppd.Dispose();
+				printdoc.Dispose();
 			}  
 			catch (System.Exception ex)
 			{
@@ -468,6 +473,7 @@ namespace ObleTia.TradeStudio
 		private void printdoc_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs ev)
 		{
 			Bitmap bitmap = ChartControl.Chart.GetBitmap(ChartControl.Width,ChartControl.Height);
+			Bitmap original = bitmap;
 
 			if (ChartControl.Width > ev.PageBounds.Width  && ChartControl.Height <= ev.PageBounds.Height)
 			{
@@ -484,6 +490,8 @@ namespace ObleTia.TradeStudio
 			}
 
 			ev.Graphics.DrawImage(bitmap,0,0,bitmap.Width,bitmap.Height);
+			bitmap.Dispose();
+			original.Dispose();
 			ev.HasMorePages = false;
 		}
 
@@ -493,12 +501,15 @@ namespace ObleTia.TradeStudio
 			{
 				Manager.WriteXml(filename + ".xml");
 
-				Bitmap bitmap = ChartControl.Chart.GetBitmap(ChartControl.Width,ChartControl.Height);
-				bitmap.Save(filename);
+				using (Bitmap bitmap = ChartControl.Chart.GetBitmap(ChartControl.Width,ChartControl.Height))
+				{
+					bitmap.Save(filename, System.IO.Path.GetExtension(filename).ToLower() == ".bmp" ? System.Drawing.Imaging.ImageFormat.Bmp : System.Drawing.Imaging.ImageFormat.Jpeg);
+				}
 			}  
 			catch (System.Exception ex)
 			{
 				ObleTia.TradeStudio.Tools.Utility.TraceFormatter.TraceUnhandled(ex);
+				MessageBox.Show(this, ex.Message);
 			}
 		}
 
@@ -553,6 +564,7 @@ namespace ObleTia.TradeStudio
 					switch(index)
 					{
 						case 1:
+						case 2:
 							SaveChart(fileDlg.FileName);
 							break;
 					}

@@ -31,7 +31,7 @@ namespace ObleTia.TradeStudio
             info.AddValue("Ticker", ticker);
             if(objectManager == null)
             {
-                info.AddValue("ObjectManager", "NULL");
+                info.AddValue("ObjectManager", xmlObjectManager);
             }
             else
             {
@@ -68,9 +68,9 @@ namespace ObleTia.TradeStudio
                 info.AddValue("OverlayFormulas", chartControl.OverlayFormulas);
                 info.AddValue("MainAreaHeight", chartControl.Chart.Areas[0].HeightPercent);
                 info.AddValue("FormulaAreaStates", formulaAreaStates);
-                info.AddValue("DataCycle", datacycle);
                 
             }
+            info.AddValue("DataCycle", datacycle);
 
         }
 
@@ -109,7 +109,7 @@ namespace ObleTia.TradeStudio
             try
             {
                 
-                startBar = info.GetInt16("StartBar");
+                startBar = info.GetInt32("StartBar");
 
             }
             catch
@@ -130,7 +130,7 @@ namespace ObleTia.TradeStudio
             }
             catch
             {
-                overlayFormulas = "";
+                formulaAreaStates = null;
             }
             try
             {
@@ -239,7 +239,7 @@ namespace ObleTia.TradeStudio
             stream.Seek(0, System.IO.SeekOrigin.Begin);
 
             // Read the contents of the stream into a string.
-            System.IO.TextReader tr = new System.IO.StreamReader(stream, Encoding.ASCII);
+            System.IO.TextReader tr = new System.IO.StreamReader(stream, Encoding.UTF8);
 
             return tr.ReadToEnd();
         }
@@ -248,7 +248,7 @@ namespace ObleTia.TradeStudio
 		{
             IFormatter formatter = new SoapFormatter();
             System.IO.Stream serializestream = new System.IO.MemoryStream();
-            System.IO.StreamWriter tw = new System.IO.StreamWriter(serializestream, Encoding.ASCII);
+            System.IO.StreamWriter tw = new System.IO.StreamWriter(serializestream, Encoding.UTF8);
             tw.AutoFlush = true;
             tw.Write(state);
 

@@ -69,7 +69,7 @@ namespace ObleTia.TradeStudio
                 // Required for Windows Form Designer support
                 //
                 InitializeComponent();
-                PluginManager.Load(System.Environment.CurrentDirectory + "\\Plugins\\");
+                PluginManager.Load(Path.GetDirectoryName(GetType().Assembly.Location) + "\\Plugins\\");
 
                 tabbedMDIMgr = new TabbedMDIManager();
                 tabbedMDIMgr.ThemesEnabled = true;
@@ -155,6 +155,7 @@ namespace ObleTia.TradeStudio
             catch (Exception e)
             {
                 TraceFormatter.TraceUnhandled(e);
+                throw;
             }
 		}
 
@@ -446,6 +447,10 @@ namespace ObleTia.TradeStudio
             {
                 MessageBox.Show(ve.Message);
             }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
         private void barItemNewChartDoc_Click(object sender, System.EventArgs e)
         {
@@ -532,7 +537,8 @@ namespace ObleTia.TradeStudio
         {
             _state.DocStates.Add(e.State);
             TradeDoc newDoc = InitializeNewDoc(e.State);
-            newDoc.Focus();
+            if (newDoc != null)
+                newDoc.Focus();
         }
 
         private void tradedoc_DrawCharComplete(object sender, EventArgs e)

@@ -68,6 +68,8 @@ namespace TradeStudio.Tests
 			Assert.Equal("TST", ds.tblTickerHistory.Rows[0]["tihTicker"]);
 			Assert.Equal(60, ((ChartWinControl)Private(doc, "ChartControl")).Chart.DataProvider.Count);
 			doc.Close();
+			Delegate pluginChanged = (Delegate)typeof(PluginManager).GetField("OnPluginChanged", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.DoesNotContain(doc, pluginChanged == null ? new object[0] : Array.ConvertAll(pluginChanged.GetInvocationList(), d => d.Target));
 		}
 
 		[Fact]
@@ -82,6 +84,7 @@ namespace TradeStudio.Tests
 			area.HeightPercent = 0.3;
 			area.AddFormula(FormulaBase.GetFormulaByName("RSI(9)"));
 			chart.Chart.Areas.Add(area);
+			chart.StartBar = 40000;
 			string saved = TradeDocState.SerializeDocState(doc.DocState);
 			doc.Close();
 
@@ -90,10 +93,15 @@ namespace TradeStudio.Tests
 			Assert.Equal("TST", back.Text);
 			Assert.Equal("Week", chart.CurrentDataCycle);
 			Assert.Equal(9, chart.Chart.DataProvider.Count);
+			Assert.Equal(40000, chart.StartBar);
 			Assert.Equal(2, chart.AreaCount);
 			Assert.Equal(0.3, chart.Chart.Areas[1].HeightPercent);
 			Assert.Equal("(9)", ((FormulaBase)chart.Chart.Areas[1].Formulas[0]).GetParamString());
 			back.Close();
+
+			TradeDocState named = new TradeDocState();
+			named.Ticker = "Nestlé";
+			Assert.Equal("Nestlé", TradeDocState.DeserializeDocState(TradeDocState.SerializeDocState(named)).Ticker);
 		}
 
 		[Fact]
@@ -129,6 +137,7 @@ namespace TradeStudio.Tests
 			Diary diary = new Diary();
 			diary.DatasetTradeStudio = ds;
 			diary.OpenDocuments = new ArrayList(new Form[] { diary, doc });
+			ds.tblDiary.Rows.Add(Guid.NewGuid(), DateTime.Now.AddYears(-1), "Last year", "Note");
 			((TextBox)Private(diary, "textSubject")).Text = "Breakout";
 			((ComboBox)Private(diary, "comboAttach")).SelectedItem = doc;
 			Call(diary, "buttonAdd_Click", null, EventArgs.Empty);
