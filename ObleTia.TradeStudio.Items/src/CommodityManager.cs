@@ -48,7 +48,7 @@ namespace ObleTia.TradeStudio.Items
                 return managersCollection[idm.GetType()];
         }
 
-        public static Commodity GetComodity(string code, bool intraday, CommodityRefreshRate rate)
+        public static Commodity GetCommodity(string code, bool intraday, CommodityRefreshRate rate)
         {
             // The timer is paused while the lists change, and the lists are locked, since a tick
             // already running goes on enumerating them and an ArrayList enumeration throws if the

@@ -88,7 +88,7 @@ namespace ObleTia.TradeStudio.Items
                 codes = value;
                 foreach (string code in codes)
                 {
-                    Commodity commodity = CommodityManager.GetComodity(code, false, CommodityRefreshRate.Normal);
+                    Commodity commodity = CommodityManager.GetCommodity(code, false, CommodityRefreshRate.Normal);
                     if (commodity == null)
                         continue;
                     ListViewItem item = new ListViewItem(new string[] { code, LastClose(commodity.LastDataProvider) });

@@ -13,13 +13,13 @@ namespace ObleTia.TradeStudio
 		private ObleTia.Charts.Finance.Win.SizeToolControl sizeToolControl;
 		private System.Windows.Forms.PropertyGrid pg;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ChildFrameBarManager childFrameBarManager1;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar bar1;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar bar2;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem1;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem2;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar barChart;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar barMenu;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemFile;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemChart;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemAddIndicator;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemRemoveIndicator;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem3;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemDataCycles;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemDay;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemMonth;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemWeek;
@@ -29,8 +29,8 @@ namespace ObleTia.TradeStudio
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemDrawOnChart;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.ComboBoxBarItem comboBoxBarItemTicker;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemView;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar bar3;
-		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem4;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.Bar barTicker;
+		private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemView;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemCrosshair;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemStatistics;
 		private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemPrintPreview;
@@ -52,7 +52,7 @@ namespace ObleTia.TradeStudio
 			ToolPanel.Visible = false;
 
 			barItemCrosshair.Checked = Crosshair;
-			barItemStatistics.Checked = Statitics;
+			barItemStatistics.Checked = Statistics;
 
 
 			ObleTia.Charts.Finance.Win.KeyMessageFilter.AddMessageFilter(ChartControl);
@@ -85,28 +85,28 @@ namespace ObleTia.TradeStudio
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TradeDoc));
 			this.pg = new System.Windows.Forms.PropertyGrid();
 			this.childFrameBarManager1 = new Syncfusion.Windows.Forms.Tools.XPMenus.ChildFrameBarManager(this.components, this);
-			this.bar1 = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "ChartBarMenu");
+			this.barChart = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "ChartBarMenu");
 			this.barItemDrawOnChart = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemAddIndicator = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemRemoveIndicator = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.bar2 = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "Menu Bar");
-			this.parentBarItem1 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.barMenu = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "Menu Bar");
+			this.parentBarItemFile = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.barItemSave = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemOpen = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemExportChart = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemPrintPreview = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemPrint = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.parentBarItem2 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
-			this.parentBarItem3 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.parentBarItemChart = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.parentBarItemDataCycles = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.barItemDay = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemWeek = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemMonth = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemQuarter = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemYear = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.parentBarItem4 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.parentBarItemView = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.barItemCrosshair = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.barItemStatistics = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.bar3 = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "Tickerbar");
+			this.barTicker = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.childFrameBarManager1, "Tickerbar");
 			this.comboBoxBarItemTicker = new Syncfusion.Windows.Forms.Tools.XPMenus.ComboBoxBarItem();
 			this.barItemView = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
 			this.ChartControl = new ObleTia.Charts.Finance.Win.ChartWinControl();
@@ -132,9 +132,9 @@ namespace ObleTia.TradeStudio
 			// childFrameBarManager1
 			// 
 			this.childFrameBarManager1.BarPositionInfo = ((System.IO.MemoryStream)(resources.GetObject("childFrameBarManager1.BarPositionInfo")));
-			this.childFrameBarManager1.Bars.Add(this.bar1);
-			this.childFrameBarManager1.Bars.Add(this.bar2);
-			this.childFrameBarManager1.Bars.Add(this.bar3);
+			this.childFrameBarManager1.Bars.Add(this.barChart);
+			this.childFrameBarManager1.Bars.Add(this.barMenu);
+			this.childFrameBarManager1.Bars.Add(this.barTicker);
 			this.childFrameBarManager1.Categories.Add("File");
 			this.childFrameBarManager1.Categories.Add("Chart");
 			this.childFrameBarManager1.Categories.Add("Menus");
@@ -160,23 +160,23 @@ namespace ObleTia.TradeStudio
 																											  this.barItemYear,
 																											  this.barItemAddIndicator,
 																											  this.barItemRemoveIndicator,
-																											  this.parentBarItem1,
-																											  this.parentBarItem2,
-																											  this.parentBarItem3,
-																											  this.parentBarItem4,
+																											  this.parentBarItemFile,
+																											  this.parentBarItemChart,
+																											  this.parentBarItemDataCycles,
+																											  this.parentBarItemView,
 																											  this.barItemCrosshair,
 																											  this.barItemStatistics});
 			this.childFrameBarManager1.LargeImageList = null;
 			this.childFrameBarManager1.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
 			// 
-			// bar1
+			// barChart
 			// 
-			this.bar1.BarName = "ChartBarMenu";
-			this.bar1.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.barChart.BarName = "ChartBarMenu";
+			this.barChart.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																							  this.barItemDrawOnChart,
 																							  this.barItemAddIndicator,
 																							  this.barItemRemoveIndicator});
-			this.bar1.Manager = this.childFrameBarManager1;
+			this.barChart.Manager = this.childFrameBarManager1;
 			// 
 			// barItemDrawOnChart
 			// 
@@ -199,30 +199,30 @@ namespace ObleTia.TradeStudio
 			this.barItemRemoveIndicator.Text = "&Remove indicator";
 			this.barItemRemoveIndicator.Click += new System.EventHandler(this.barItemRemoveIndicator_Click);
 			// 
-			// bar2
+			// barMenu
 			// 
-			this.bar2.BarName = "Menu Bar";
-			this.bar2.BarStyle = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle)(((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.StatusBar | Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.AllowQuickCustomizing) 
+			this.barMenu.BarName = "Menu Bar";
+			this.barMenu.BarStyle = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle)(((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.StatusBar | Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.AllowQuickCustomizing) 
 				| Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.UseWholeRow)));
-			this.bar2.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
-																							  this.parentBarItem1,
-																							  this.parentBarItem2,
-																							  this.parentBarItem4});
-			this.bar2.Manager = this.childFrameBarManager1;
+			this.barMenu.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+																							  this.parentBarItemFile,
+																							  this.parentBarItemChart,
+																							  this.parentBarItemView});
+			this.barMenu.Manager = this.childFrameBarManager1;
 			// 
-			// parentBarItem1
+			// parentBarItemFile
 			// 
-			this.parentBarItem1.CategoryIndex = 2;
-			this.parentBarItem1.ID = "&File";
-			this.parentBarItem1.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.parentBarItemFile.CategoryIndex = 2;
+			this.parentBarItemFile.ID = "&File";
+			this.parentBarItemFile.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																										this.barItemSave,
 																										this.barItemOpen,
 																										this.barItemExportChart,
 																										this.barItemPrintPreview,
 																										this.barItemPrint});
-			this.parentBarItem1.SeparatorIndices.AddRange(new int[] {
+			this.parentBarItemFile.SeparatorIndices.AddRange(new int[] {
 																		3});
-			this.parentBarItem1.Text = "&File";
+			this.parentBarItemFile.Text = "&File";
 			// 
 			// barItemSave
 			// 
@@ -259,27 +259,27 @@ namespace ObleTia.TradeStudio
 			this.barItemPrint.Text = "Print";
 			this.barItemPrint.Click += new System.EventHandler(this.barItemPrint_Click);
 			// 
-			// parentBarItem2
+			// parentBarItemChart
 			// 
-			this.parentBarItem2.CategoryIndex = 2;
-			this.parentBarItem2.ID = "Chart";
-			this.parentBarItem2.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
-																										this.parentBarItem3,
+			this.parentBarItemChart.CategoryIndex = 2;
+			this.parentBarItemChart.ID = "Chart";
+			this.parentBarItemChart.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+																										this.parentBarItemDataCycles,
 																										this.barItemAddIndicator,
 																										this.barItemRemoveIndicator});
-			this.parentBarItem2.Text = "&Chart";
+			this.parentBarItemChart.Text = "&Chart";
 			// 
-			// parentBarItem3
+			// parentBarItemDataCycles
 			// 
-			this.parentBarItem3.CategoryIndex = 1;
-			this.parentBarItem3.ID = "&DataCycles";
-			this.parentBarItem3.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.parentBarItemDataCycles.CategoryIndex = 1;
+			this.parentBarItemDataCycles.ID = "&DataCycles";
+			this.parentBarItemDataCycles.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																										this.barItemDay,
 																										this.barItemWeek,
 																										this.barItemMonth,
 																										this.barItemQuarter,
 																										this.barItemYear});
-			this.parentBarItem3.Text = "&DataCycles";
+			this.parentBarItemDataCycles.Text = "&DataCycles";
 			// 
 			// barItemDay
 			// 
@@ -322,14 +322,14 @@ namespace ObleTia.TradeStudio
 			this.barItemYear.Text = "Year";
 			this.barItemYear.Click += new System.EventHandler(this.barItemDataCycles_Click);
 			// 
-			// parentBarItem4
+			// parentBarItemView
 			// 
-			this.parentBarItem4.CategoryIndex = 2;
-			this.parentBarItem4.ID = "View_1";
-			this.parentBarItem4.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.parentBarItemView.CategoryIndex = 2;
+			this.parentBarItemView.ID = "View_1";
+			this.parentBarItemView.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																										this.barItemCrosshair,
 																										this.barItemStatistics});
-			this.parentBarItem4.Text = "View";
+			this.parentBarItemView.Text = "View";
 			// 
 			// barItemCrosshair
 			// 
@@ -345,13 +345,13 @@ namespace ObleTia.TradeStudio
 			this.barItemStatistics.Text = "&Statistics";
 			this.barItemStatistics.Click += new System.EventHandler(this.barItemStatistics_Click);
 			// 
-			// bar3
+			// barTicker
 			// 
-			this.bar3.BarName = "Tickerbar";
-			this.bar3.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.barTicker.BarName = "Tickerbar";
+			this.barTicker.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																							  this.comboBoxBarItemTicker,
 																							  this.barItemView});
-			this.bar3.Manager = this.childFrameBarManager1;
+			this.barTicker.Manager = this.childFrameBarManager1;
 			// 
 			// comboBoxBarItemTicker
 			// 
@@ -669,9 +669,9 @@ namespace ObleTia.TradeStudio
 				_docState.Ticker = ticker;
 				this.Text = ticker;
 
-				if (DrawCharComplete!=null)
+				if (DrawChartComplete!=null)
 				{
-					DrawCharComplete(this, new EventArgs());
+					DrawChartComplete(this, new EventArgs());
 				}
 
 				datasetTradeStudio.tblTickerHistory.AddtblTickerHistoryRow(Guid.NewGuid().ToString(),ticker,DateTime.Now);
@@ -682,7 +682,7 @@ namespace ObleTia.TradeStudio
 			}
 		}
 
-		public bool Statitics
+		public bool Statistics
 		{
 			get
 			{
@@ -805,8 +805,8 @@ namespace ObleTia.TradeStudio
 		{
 			try
 			{
-				Statitics = ! Statitics;
-				barItemStatistics.Checked = Statitics;
+				Statistics = ! Statistics;
+				barItemStatistics.Checked = Statistics;
 			}  
 			catch (System.Exception ex)
 			{
@@ -891,6 +891,6 @@ namespace ObleTia.TradeStudio
 			}
 		}
 
-        public event System.EventHandler DrawCharComplete;
+        public event System.EventHandler DrawChartComplete;
 	}
 }

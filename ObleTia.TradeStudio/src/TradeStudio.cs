@@ -33,17 +33,17 @@ namespace ObleTia.TradeStudio
 	    private StatusBarAdvPanel statusBarAdvPanel1;
 	    private Syncfusion.Windows.Forms.Tools.DockingManager dockingManager1;
 	    private Syncfusion.Windows.Forms.Tools.XPMenus.MainFrameBarManager mainFrameBarManager1;
-	    private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItem1;
-	    private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem1;
-	    private Syncfusion.Windows.Forms.Tools.XPMenus.Bar bar1;
-	    private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItem2;
-        private ParentBarItem parentBarItem3;
+	    private Syncfusion.Windows.Forms.Tools.XPMenus.BarItem barItemExit;
+	    private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemFile;
+	    private Syncfusion.Windows.Forms.Tools.XPMenus.Bar barMenu;
+	    private Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem parentBarItemTools;
+        private ParentBarItem parentBarItemHelp;
         private BarItem barItemAbout;
-        private BarItem barItem4;
+        private BarItem barItemIndex;
         private TabbedMDIManager tabbedMDIMgr;
-        private ParentBarItem parentBarItem5;
+        private ParentBarItem parentBarItemView;
         private BarItem barItemNewChartDoc;
-        private Bar bar2;
+        private Bar barMain;
         AppState _state = null;
         public AppState State
         {
@@ -194,7 +194,7 @@ namespace ObleTia.TradeStudio
                 tradedoc.Closed += new EventHandler(tradedoc_Closed);
                 
                 tradedoc.Show();
-                tradedoc.DrawCharComplete += new EventHandler(tradedoc_DrawCharComplete);
+                tradedoc.DrawChartComplete += new EventHandler(tradedoc_DrawChartComplete);
                 //
                 // Documents loaded from file will already have their DocState
                 // initialized but those we created when handling the barItemNewChartDoc_Click
@@ -258,16 +258,16 @@ namespace ObleTia.TradeStudio
 			this.statusBarAdvPanel1 = new Syncfusion.Windows.Forms.Tools.StatusBarAdvPanel();
 			this.dockingManager1 = new Syncfusion.Windows.Forms.Tools.DockingManager(this.components);
 			this.mainFrameBarManager1 = new Syncfusion.Windows.Forms.Tools.XPMenus.MainFrameBarManager(this.components,this);
-			this.bar1 = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.mainFrameBarManager1,"Menu Bar");
-			this.parentBarItem1 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.barMenu = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.mainFrameBarManager1,"Menu Bar");
+			this.parentBarItemFile = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
 			this.barItemNewChartDoc = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.barItem1 = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-			this.parentBarItem5 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
-			this.parentBarItem2 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
-            this.parentBarItem3 = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
-            this.barItem4 = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
+			this.barItemExit = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
+			this.parentBarItemView = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+			this.parentBarItemTools = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+            this.parentBarItemHelp = new Syncfusion.Windows.Forms.Tools.XPMenus.ParentBarItem();
+            this.barItemIndex = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
             this.barItemAbout = new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem();
-            this.bar2 = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.mainFrameBarManager1, "MainBar");
+            this.barMain = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(this.mainFrameBarManager1, "MainBar");
 			((System.ComponentModel.ISupportInitialize)(this.statusBarAdv1)).BeginInit();
 			this.statusBarAdv1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.dockingManager1)).BeginInit();
@@ -305,8 +305,8 @@ namespace ObleTia.TradeStudio
 			// mainFrameBarManager1
 			// 
 			this.mainFrameBarManager1.BarPositionInfo = ((System.IO.MemoryStream)(resources.GetObject("mainFrameBarManager1.BarPositionInfo")));
-			this.mainFrameBarManager1.Bars.Add(this.bar1);
-            this.mainFrameBarManager1.Bars.Add(this.bar2);
+			this.mainFrameBarManager1.Bars.Add(this.barMenu);
+            this.mainFrameBarManager1.Bars.Add(this.barMain);
 			this.mainFrameBarManager1.Categories.Add("File");
 			this.mainFrameBarManager1.Categories.Add("Tools");
 			this.mainFrameBarManager1.Categories.Add("Help");
@@ -315,39 +315,39 @@ namespace ObleTia.TradeStudio
 			this.mainFrameBarManager1.Form = this;
 			this.mainFrameBarManager1.ImageList = null;
 			this.mainFrameBarManager1.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
-																											  this.parentBarItem1,
-                                                                                                              this.barItem1,
-																											  this.parentBarItem2,
-																											  this.parentBarItem3,
+																											  this.parentBarItemFile,
+                                                                                                              this.barItemExit,
+																											  this.parentBarItemTools,
+																											  this.parentBarItemHelp,
                                                                                                               this.barItemAbout,
-																											  this.barItem4,                                                                                                          
-                                                                                                              this.parentBarItem5,                                                                                                              
+																											  this.barItemIndex,                                                                                                          
+                                                                                                              this.parentBarItemView,                                                                                                              
 																											  this.barItemNewChartDoc});
 			this.mainFrameBarManager1.LargeImageList = null;
 			this.mainFrameBarManager1.ResetCustomization = false;
 			this.mainFrameBarManager1.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
 			// 
-			// bar1
+			// barMenu
 			// 
-			this.bar1.BarName = "Menu Bar";
-			this.bar1.BarStyle = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle)(((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.AllowQuickCustomizing | Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.DrawDragBorder)
+			this.barMenu.BarName = "Menu Bar";
+			this.barMenu.BarStyle = ((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle)(((Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.AllowQuickCustomizing | Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.DrawDragBorder)
 				| Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.UseWholeRow)));
-			this.bar1.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
-																							  this.parentBarItem1,
-                                                                                              this.parentBarItem5,
-                                                                                              this.parentBarItem2,
-                                                                                              this.parentBarItem3});
-			this.bar1.Manager = this.mainFrameBarManager1;
+			this.barMenu.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+																							  this.parentBarItemFile,
+                                                                                              this.parentBarItemView,
+                                                                                              this.parentBarItemTools,
+                                                                                              this.parentBarItemHelp});
+			this.barMenu.Manager = this.mainFrameBarManager1;
 			// 
-			// parentBarItem1
+			// parentBarItemFile
 			// 
-			this.parentBarItem1.CategoryIndex = 0;
-			this.parentBarItem1.ID = "File_1";
-			this.parentBarItem1.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.parentBarItemFile.CategoryIndex = 0;
+			this.parentBarItemFile.ID = "File_1";
+			this.parentBarItemFile.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
 																									    this.barItemNewChartDoc,
-                                                                                                        this.barItem1});
-			this.parentBarItem1.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
-			this.parentBarItem1.Text = "&File";
+                                                                                                        this.barItemExit});
+			this.parentBarItemFile.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
+			this.parentBarItemFile.Text = "&File";
 			// 
 			// barItemNewChartDoc
 			// 
@@ -355,36 +355,36 @@ namespace ObleTia.TradeStudio
 			this.barItemNewChartDoc.ID = "New Chart";
 			this.barItemNewChartDoc.Text = "New Chart";
 			this.barItemNewChartDoc.Click += new System.EventHandler(this.barItemNewChartDoc_Click);
-			// barItem1
+			// barItemExit
 			// 
-			this.barItem1.CategoryIndex = 0;
-			this.barItem1.ID = "Exit";
-			this.barItem1.Text = "Exit";
-			this.barItem1.Click += new System.EventHandler(this.barItem1_Click);
+			this.barItemExit.CategoryIndex = 0;
+			this.barItemExit.ID = "Exit";
+			this.barItemExit.Text = "Exit";
+			this.barItemExit.Click += new System.EventHandler(this.barItemExit_Click);
 			// 
-			// parentBarItem5
+			// parentBarItemView
 			// 
-			this.parentBarItem5.CategoryIndex = 3;
-			this.parentBarItem5.ID = "View_1";
-			this.parentBarItem5.Text = "View";
+			this.parentBarItemView.CategoryIndex = 3;
+			this.parentBarItemView.ID = "View_1";
+			this.parentBarItemView.Text = "View";
 			// 
-			// parentBarItem2
+			// parentBarItemTools
 			// 
-			this.parentBarItem2.CategoryIndex = 1;
-			this.parentBarItem2.ID = "Tools";
+			this.parentBarItemTools.CategoryIndex = 1;
+			this.parentBarItemTools.ID = "Tools";
 
-			this.parentBarItem2.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
-			this.parentBarItem2.Text = "&Tools";
+			this.parentBarItemTools.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
+			this.parentBarItemTools.Text = "&Tools";
 			// 
-			// parentBarItem3
+			// parentBarItemHelp
 			// 
-			this.parentBarItem3.CategoryIndex = 2;
-			this.parentBarItem3.ID = "Help";
-			this.parentBarItem3.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
-																										this.barItem4,
+			this.parentBarItemHelp.CategoryIndex = 2;
+			this.parentBarItemHelp.ID = "Help";
+			this.parentBarItemHelp.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+																										this.barItemIndex,
 																										this.barItemAbout});
-			this.parentBarItem3.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
-			this.parentBarItem3.Text = "&Help";
+			this.parentBarItemHelp.Style = Syncfusion.Windows.Forms.VisualStyle.Office2003;
+			this.parentBarItemHelp.Text = "&Help";
 			// 
 			// barItemAbout
 			// 
@@ -393,19 +393,19 @@ namespace ObleTia.TradeStudio
 			this.barItemAbout.Text = "About";
 			this.barItemAbout.Click += new System.EventHandler(this.barItemAbout_Click);
 			// 
-			// barItem4
+			// barItemIndex
 			// 
-			this.barItem4.CategoryIndex = 2;
-			this.barItem4.ID = "Index";
-			this.barItem4.Text = "Index";
-			this.barItem4.Visible = false;
+			this.barItemIndex.CategoryIndex = 2;
+			this.barItemIndex.ID = "Index";
+			this.barItemIndex.Text = "Index";
+			this.barItemIndex.Visible = false;
 			// 
-			// bar2
+			// barMain
 			// 
-			this.bar2.BarName = "MainBar";
-            this.bar2.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
+			this.barMain.BarName = "MainBar";
+            this.barMain.Items.AddRange(new Syncfusion.Windows.Forms.Tools.XPMenus.BarItem[] {
                                                                                                 this.barItemNewChartDoc});
-			this.bar2.Manager = this.mainFrameBarManager1;
+			this.barMain.Manager = this.mainFrameBarManager1;
 			// 
 			// TradeStudio
 			// 
@@ -457,7 +457,7 @@ namespace ObleTia.TradeStudio
             InitializeNewDoc();
         }
 
-        private void barItem1_Click(object sender, System.EventArgs e)
+        private void barItemExit_Click(object sender, System.EventArgs e)
         {
             Close();
         }
@@ -541,7 +541,7 @@ namespace ObleTia.TradeStudio
                 newDoc.Focus();
         }
 
-        private void tradedoc_DrawCharComplete(object sender, EventArgs e)
+        private void tradedoc_DrawChartComplete(object sender, EventArgs e)
         {
             if (diarydoc != null)
             {

@@ -70,11 +70,11 @@ namespace TradeStudio.Tests
 		public void WatchersShareOneFetchRemovingTheFetchedOneHandsOverAndTheWatchFollows()
 		{
 			WriteQuotes("BBB", 10);
-			Assert.Null(CommodityManager.GetComodity("NOPE", false, CommodityRefreshRate.Normal));
-			Commodity a = CommodityManager.GetComodity("BBB", false, CommodityRefreshRate.Normal);
-			Commodity b = CommodityManager.GetComodity("BBB", false, CommodityRefreshRate.Normal);
+			Assert.Null(CommodityManager.GetCommodity("NOPE", false, CommodityRefreshRate.Normal));
+			Commodity a = CommodityManager.GetCommodity("BBB", false, CommodityRefreshRate.Normal);
+			Commodity b = CommodityManager.GetCommodity("BBB", false, CommodityRefreshRate.Normal);
 			CommodityManager.RemoveCommodity(a);
-			Commodity c = CommodityManager.GetComodity("BBB", false, CommodityRefreshRate.Normal);
+			Commodity c = CommodityManager.GetCommodity("BBB", false, CommodityRefreshRate.Normal);
 			int removedChanged = 0;
 			bool shared = false;
 			a.DataChanged += delegate { removedChanged++; };
@@ -86,7 +86,7 @@ namespace TradeStudio.Tests
 				sw.Codes = new string[] { "BBB" };
 				form.Show();
 				// Without an intraday data manager the commodity cannot be made; the ticks go on.
-				Assert.Throws<NullReferenceException>(() => CommodityManager.GetComodity("BBB", true, CommodityRefreshRate.Normal));
+				Assert.Throws<NullReferenceException>(() => CommodityManager.GetCommodity("BBB", true, CommodityRefreshRate.Normal));
 				WriteQuotes("BBB", 20);
 				Stopwatch watch = Stopwatch.StartNew();
 				while (List(sw).Items[0].SubItems[1].Text != 20.0.ToString("F2") && watch.ElapsedMilliseconds < 7000)
