@@ -24,7 +24,7 @@ namespace FML.Scan {
     public override FormulaPackage Run(ObleTia.Charts.Finance.DataProvider.IDataProvider DP) {
         DataProvider = DP;
         FormulaData A = HHV(C, M * 5); A.Name = "A";
-        FormulaData RETURN = (C < (double)N & BETWEEN(C, A * (double)P / 100, A));
+        FormulaData RETURN = (C < N & BETWEEN(C, A * P / 100, A));
         return new FormulaPackage(new FormulaData[] { RETURN }, "");
     }
 }

@@ -98,7 +98,6 @@ namespace ObleTia.TradeStudio.Base
 
 		private void LoginViaGuidCallback(IAsyncResult ar)
 		{
-			TradeStudioService service=(TradeStudioService)ar.AsyncState;
 			Guid usrGUID = _tradeStudioService.EndLogin(ar);
 			EventHandler handler = _loginEvent;
 			if (handler != null)

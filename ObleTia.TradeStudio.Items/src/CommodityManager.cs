@@ -121,7 +121,7 @@ namespace ObleTia.TradeStudio.Items
         {
             // Ticks are 100 ns, so this is whole seconds. Example: Normal (5) passes when this
             // value is 1,000,005.
-            long timerMessageTime = (e.SignalTime.Ticks) / 10000000;
+            long timerMessageTime = e.SignalTime.Ticks / TimeSpan.TicksPerSecond;
             long currentRate;
             IDataProvider dataProvider;
             try

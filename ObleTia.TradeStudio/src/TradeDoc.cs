@@ -792,8 +792,7 @@ namespace ObleTia.TradeStudio
 		{
 			try
 			{
-				string Ticker = comboBoxBarItemTicker.TextBoxValue;			
-				DrawChart(Ticker);
+				DrawChart(comboBoxBarItemTicker.TextBoxValue);
 			}  
 			catch (System.Exception ex)
 			{

@@ -254,9 +254,7 @@ namespace ObleTia.TradeStudio
 
             // Re-read the stream from the beginning.
             serializestream.Seek(0, System.IO.SeekOrigin.Begin);
-            TradeDocState desstate = (TradeDocState)formatter.Deserialize(serializestream);
-            
-            return desstate;
+            return (TradeDocState)formatter.Deserialize(serializestream);
         }
         #endregion
         

@@ -186,8 +186,7 @@ namespace ObleTia.TradeStudio
         {
             try
             {
-                TradeDoc tradedoc = null;
-                tradedoc = new TradeDoc();
+                TradeDoc tradedoc = new TradeDoc();
                 tradedoc.DatasetTradeStudio = _state.datasetTradeStudio;
                 tradedoc.MdiParent = this;
                 _arrActiveDocs.Add(tradedoc);
@@ -201,7 +200,7 @@ namespace ObleTia.TradeStudio
                 // event won't. So we pass in the state information and the document will
                 // do the right thing.
                 //
-                tradedoc.DocState = (TradeDocState)_state.DocStates[_state.DocStates.IndexOf(docState)];
+                tradedoc.DocState = docState;
                 return tradedoc;
             }
             catch (Exception e)
@@ -470,8 +469,7 @@ namespace ObleTia.TradeStudio
             string AssemblyPath = Path.GetDirectoryName(GetType().Assembly.Location) + "\\";
             try
             {
-                FormState formState = new FormState(this);
-                _state.FormState = formState;
+                _state.FormState = new FormState(this);
                 _state.ActiveIndex = Array.IndexOf(MdiChildren, ActiveMdiChild);
                 _state.TodayState = todaydoc.TodayState;
 
@@ -553,8 +551,6 @@ namespace ObleTia.TradeStudio
         {
             try
             {
-                Assembly assembly = typeof(TradeStudio).Assembly;
-
                 AboutDialog dlg = new AboutDialog();
                 dlg.Info = "Trade Studio.";
                 dlg.Copyright = "Copyright © 2004 Brightfield Labs.";
